@@ -3,14 +3,22 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using PdfSharp.Drawing;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Annotations;
+using PdfSharp.Snippets.Font;
 using VWChecker;
 
 namespace PDF_Creator
 {
     public class CreatePDFFromPRC
     {
+        static CreatePDFFromPRC()
+        {
+            // PDFsharp asks the fallback only where the platform's fonts fail, as on Linux.
+            GlobalFontSettings.FallbackFontResolver = new FailsafeFontResolver();
+        }
+
         /// <param name="PdfFilePath">生成するPDFファイル名（絶対パス）</param>
         /// <param name="PRCFilePathWithoutExtention">PRCファイル名（拡張子を除いた絶対パス）</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -25,7 +33,7 @@ namespace PDF_Creator
             PdfPage page = (PdfPage)AddPage2(document);
             SetPageWidth(page, ToXUnit(650));
             SetPageHeight(page, ToXUnit(380));
-            if (GetLicenseType(VWLicense.License()) != VWLicense.licenseType.VALID)
+            if (GetLicenseType(VWLicense.License()) != VWLicense.licenseType.Full)
             {
                 SetPageHeight(page, ToXUnit(410));
             }
@@ -48,9 +56,9 @@ namespace PDF_Creator
             Pdf3DFitVisible act = new Pdf3DFitVisible();
             AddFitVisible(content, act);
 
-            if (GetLicenseType(VWLicense.License()) != VWLicense.licenseType.VALID)
+            if (GetLicenseType(VWLicense.License()) != VWLicense.licenseType.Full)
             {
-                XFont font = new XFont((String)LoadString(56), 10, XFontStyle.BoldItalic);
+                XFont font = new XFont((String)LoadString(56), 10, XFontStyleEx.BoldItalic);
                 DrawString2(gfx,
                     LoadString(74), font, GetBlackBrush(),
                     new XRect(4 + 97, ToDouble(GetPageHeight(page)) - 30, ToDouble(GetPageWidth(page)), 30), GetCenterLeftFormat());
