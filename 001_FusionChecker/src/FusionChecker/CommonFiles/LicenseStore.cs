@@ -19,8 +19,7 @@ namespace CommonFiles
         /// <summary>Writes the trial record under key.</summary>
         public void lgZDt2uHd(string key, string value)
         {
-            using (RegistryKey store = Registry.CurrentUser.CreateSubKey(TrialKey))
-                store.SetValue(key, value);
+            Write(TrialKey, key, value);
         }
 
         /// <summary>The licence stored for applicationProduct, or null.</summary>
@@ -32,8 +31,7 @@ namespace CommonFiles
         /// <summary>Stores the licence of applicationProduct; whether it was stored.</summary>
         public bool Dhm4tqy31(string licenseInfo, string applicationProduct)
         {
-            using (RegistryKey store = Registry.CurrentUser.CreateSubKey(LicenseKey))
-                store.SetValue(applicationProduct, licenseInfo);
+            Write(LicenseKey, applicationProduct, licenseInfo);
             return XpQvKYhcG(applicationProduct) == licenseInfo;
         }
 
@@ -41,6 +39,12 @@ namespace CommonFiles
         {
             using (RegistryKey store = Registry.CurrentUser.OpenSubKey(path))
                 return store?.GetValue(name) as string;
+        }
+
+        static void Write(string path, string name, string value)
+        {
+            using (RegistryKey store = Registry.CurrentUser.CreateSubKey(path))
+                store.SetValue(name, value);
         }
     }
 }
