@@ -42,6 +42,8 @@ namespace Security.Tests
             {
                 settings.Unit = "Millimeters";
                 Assert.Equal(10, FusionSetting.getUnit());
+                settings.Unit = "Micrometres";
+                Assert.Equal(10000, FusionSetting.getUnit());
                 settings.Unit = "Furlongs";
                 Assert.Equal(1, FusionSetting.getUnit());
             }

@@ -89,7 +89,7 @@ namespace ProductSettings
                     return 0.01;
 
                 case "Micrometres":
-                    return 393700.79;
+                    return 10000;
 
                 //μm  micrometer 
                 case "Micrometers":
