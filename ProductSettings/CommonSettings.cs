@@ -11,7 +11,7 @@ namespace ProductSettings
         public static int getMeshQuality()
         {
             //Quality 0 = Custom • 1 = Extra Low • 2 = Low • 3 = Standard (Recommended) • 4 = Detailed • 5 = Maximum Details –   
-            switch ((((CommonSettings)CommonSettings.getSettings).lod))
+            switch (CommonSettings.getSettings.lod)
             {
                 case 1:
                 case 2:
@@ -41,32 +41,32 @@ namespace ProductSettings
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int getAccuracyLevel()
         {
-            return (((CommonSettings)CommonSettings.getSettings).Accuracy);
+            return CommonSettings.getSettings.Accuracy;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool getNormalValue()
         {
-            return (((CommonSettings)CommonSettings.getSettings).Normals);
+            return CommonSettings.getSettings.Normals;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool getCheckBoxDontShowAtConcertValue()
         {
-            return (((CommonSettings)CommonSettings.getSettings).CheckBoxDontShowAtConvert);
+            return CommonSettings.getSettings.CheckBoxDontShowAtConvert;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool getFlipYZvalue()
         {
-            return (((CommonSettings)CommonSettings.getSettings).Y_Z_Flip);
+            return CommonSettings.getSettings.Y_Z_Flip;
         }        
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double getUnit()
         {
             //Factors relative to centimeters
-            switch ((String)(((CommonSettings)CommonSettings.getSettings).Unit))
+            switch (CommonSettings.getSettings.Unit)
             {
                 //cm
                 case "Centimeters":
@@ -118,13 +118,13 @@ namespace ProductSettings
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ExportCSVProperty()
         {
-            return (((CommonSettings)CommonSettings.getSettings).PropCSVExport);
+            return CommonSettings.getSettings.PropCSVExport;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool PropertyToPDF()
         {
-            return (((CommonSettings)CommonSettings.getSettings).PropertyToPDF);
+            return CommonSettings.getSettings.PropertyToPDF;
         }
     }
  
