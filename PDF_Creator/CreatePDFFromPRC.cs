@@ -92,7 +92,7 @@ namespace PDF_Creator
 
         internal static object LoadString(int o)
         {
-            return Support.IntegerBoxer.ugsHgo3xS(o);
+            return Support.IntegerBoxer.GetString(o);
         }
 
         internal static void SetTitle(object o, object s)

@@ -49,7 +49,7 @@ namespace PDF_Creator.Properties {
         ///   (アイコン) に類似した型 System.Drawing.Bitmap のローカライズされたリソースを検索します。
         /// </summary>
         internal static System.Drawing.Bitmap GetLogoBitmap() {
-            object obj = ResourceStore.GetObject("nYJBhGmGp", resourceCulture);
+            object obj = ResourceStore.GetObject("Logo", resourceCulture);
             return ((System.Drawing.Bitmap)(obj));
         }
     }

@@ -18,7 +18,7 @@ namespace Support
             { 390, "http://localhost:5088/" },
         };
 
-        public static object ugsHgo3xS(int id)
+        public static object GetString(int id)
         {
             return strings[id];
         }
