@@ -26,11 +26,11 @@ namespace PDF_Creator
         {
             // Create a new PDF document
             PdfDocument document = new PdfDocument();
-            document.Info.Title = (String)LoadString(0);
+            document.Info.Title = LoadString(0);
             SetSubject(document.Info, VWLicense.License().ApplicationProductName);
 
             // Create an new page
-            PdfPage page = (PdfPage)AddPage2(document);
+            PdfPage page = AddPage(document);
             SetPageWidth(page, ToXUnit(650));
             SetPageHeight(page, ToXUnit(380));
             if (GetLicenseType(VWLicense.License()) != VWLicense.licenseType.Full)
@@ -39,7 +39,7 @@ namespace PDF_Creator
             }
 
             // Get XGraphics for drawing
-            XGraphics gfx = (XGraphics)CreateGraphics(page);
+            XGraphics gfx = CreateGraphics(page);
 
             // create 3D annotation.
             Pdf3DAnnotation anno = new Pdf3DAnnotation();
@@ -58,25 +58,25 @@ namespace PDF_Creator
 
             if (GetLicenseType(VWLicense.License()) != VWLicense.licenseType.Full)
             {
-                XFont font = new XFont((String)LoadString(56), 10, XFontStyleEx.BoldItalic);
-                DrawString2(gfx,
+                XFont font = new XFont(LoadString(56), 10, XFontStyleEx.BoldItalic);
+                DrawString(gfx,
                     LoadString(74), font, GetBlackBrush(),
                     new XRect(4 + 97, ToDouble(GetPageHeight(page)) - 30, ToDouble(GetPageWidth(page)), 30), GetCenterLeftFormat());
-                DrawString2(gfx,
+                DrawString(gfx,
                         LoadString(170), font, GetBlueBrush(),
                         new XRect(352, ToDouble(GetPageHeight(page)) - 30, ToDouble(GetPageWidth(page)), 30), GetCenterLeftFormat());
 
-                PdfRectangle xrect1 = new PdfRectangle(new XRect(352, 0, ToDouble(GetPageWidth(page)) - 352, 30));
-                AddWebLink2(page, xrect1, LoadString(258));
+                PdfRectangle purchaseLinkArea = new PdfRectangle(new XRect(352, 0, ToDouble(GetPageWidth(page)) - 352, 30));
+                AddWebLink(page, purchaseLinkArea, LoadString(258));
 
-                Bitmap str2 = (Bitmap)LoadLogo();
-                Stream str2stream = new MemoryStream();
-                SaveImage(str2, str2stream, GetJpegFormat());
-                XImage str2img = (XImage)ImageFromStream(str2stream);
+                Bitmap logo = LoadLogo();
+                Stream logoStream = new MemoryStream();
+                SaveImage(logo, logoStream, GetJpegFormat());
+                XImage logoImage = ImageFromStream(logoStream);
 
-                DrawImage2(gfx, str2img, 0, ToDouble(GetPageHeight(page)) - 30, 100, 30);
-                PdfRectangle xrect2 = new PdfRectangle(new XRect(0, ToDouble(GetPageHeight(page)) - 30, 100, 30));
-                AddWebLink2(page, xrect2, LoadString(390));
+                DrawImage(gfx, logoImage, 0, ToDouble(GetPageHeight(page)) - 30, 100, 30);
+                PdfRectangle logoLinkArea = new PdfRectangle(new XRect(0, ToDouble(GetPageHeight(page)) - 30, 100, 30));
+                AddWebLink(page, logoLinkArea, LoadString(390));
             }
 
             //drawing after to do lock to file.
@@ -85,19 +85,19 @@ namespace PDF_Creator
             return true;
         }
 	#region Helpers
-        internal static object GetDocumentInfo(object o)
+        internal static PdfDocumentInformation GetDocumentInfo(PdfDocument document)
         { 
-            return ((PdfDocument)o).Info;
+            return document.Info;
         }
 
-        internal static object LoadString(int o)
+        internal static String LoadString(int id)
         {
-            return Support.IntegerBoxer.GetString(o);
+            return Support.IntegerBoxer.GetString(id);
         }
 
-        internal static void SetTitle(object o, object s)
+        internal static void SetTitle(PdfDocumentInformation info, String title)
         {
-            ((PdfDocumentInformation)o).Title = (String)s;
+            info.Title = title;
         }
 
         internal static object GetLicense()
@@ -110,29 +110,29 @@ namespace PDF_Creator
             return ((VWLicense)o).ApplicationProductName;
         }
 
-        internal static void SetSubject(object o, object s)
+        internal static void SetSubject(PdfDocumentInformation info, String subject)
         {
-            ((PdfDocumentInformation)o).Subject = (String)s;
+            info.Subject = subject;
         }
 
-        internal static object AddPage2(object o)
+        internal static PdfPage AddPage(PdfDocument document)
         {
-            return ((PdfDocument)o).AddPage();
+            return document.AddPage();
         }
 
-        internal static XUnit ToXUnit(int o)
+        internal static XUnit ToXUnit(int points)
         {
-            return (XUnit)o;
+            return (XUnit)points;
         }
 
-        internal static void SetPageWidth(object o, XUnit s)
+        internal static void SetPageWidth(PdfPage page, XUnit width)
         {
-            ((PdfPage)o).Width = s;
+            page.Width = width;
         }
 
-        internal static void SetPageHeight(object o, XUnit s)
+        internal static void SetPageHeight(PdfPage page, XUnit height)
         {
-            ((PdfPage)o).Height = s;
+            page.Height = height;
         }
 
         internal static VWLicense.licenseType GetLicenseType(object o)
@@ -140,114 +140,114 @@ namespace PDF_Creator
             return ((VWLicense)o).LicenseType;
         }
 
-        internal static object CreateGraphics(object o)
+        internal static XGraphics CreateGraphics(PdfPage page)
         {
-            return XGraphics.FromPdfPage((PdfPage)o);
+            return XGraphics.FromPdfPage(page);
         }
 
-        internal static object GetTransformer(object o)
+        internal static XGraphics.SpaceTransformer GetTransformer(XGraphics gfx)
         {
-            return ((XGraphics)o).Transformer;
+            return gfx.Transformer;
         }
 	 
-        internal static XRect TransformToPage(object o, XRect s)
+        internal static XRect TransformToPage(XGraphics.SpaceTransformer transformer, XRect rect)
         {
-            return ((XGraphics.SpaceTransformer)o).WorldToDefaultPage(s);
+            return transformer.WorldToDefaultPage(rect);
         }
 
-        internal static void SetAnnotationRectangle(object o, object s)
+        internal static void SetAnnotationRectangle(PdfAnnotation annotation, PdfRectangle rect)
         {
-            ((PdfAnnotation)o).Rectangle = (PdfRectangle)s;
+            annotation.Rectangle = rect;
         }
 
-        internal static object GetAnnotations(object o)
+        internal static PdfAnnotations GetAnnotations(PdfPage page)
         {
-            return ((PdfPage)o).Annotations;
+            return page.Annotations;
         }
 
-        internal static void AddAnnotation(object o, object s)
+        internal static void AddAnnotation(PdfAnnotations annotations, PdfAnnotation annotation)
         {
-            ((PdfAnnotations)o).Add((PdfAnnotation)s);
+            annotations.Add(annotation);
         }
 
-        internal static void AddContent(object o, object s)
+        internal static void AddContent(Pdf3DAnnotation annotation, Pdf3DContent content)
         {
-            ((Pdf3DAnnotation)o).Add((Pdf3DContent)s);
+            annotation.Add(content);
         }
 
-        internal static void AddFitVisible(object o, object s)
+        internal static void AddFitVisible(Pdf3DContent content, Pdf3DFitVisible view)
         {
-            ((Pdf3DContent)o).Add((Pdf3DFitVisible)s);
+            content.Add(view);
         }
 
-        internal static object GetBlackBrush()
+        internal static XBrush GetBlackBrush()
         {
             return XBrushes.Black;
         }
 
-        internal static XUnit GetPageHeight(object o)
+        internal static XUnit GetPageHeight(PdfPage page)
         {
-            return ((PdfPage)o).Height;
+            return page.Height;
         }
 
-        internal static double ToDouble(XUnit o)
+        internal static double ToDouble(XUnit unit)
         {
-            return (double)o;
+            return (double)unit;
         }
 
-        internal static XUnit GetPageWidth(object o)
+        internal static XUnit GetPageWidth(PdfPage page)
         {
-            return ((PdfPage)o).Width;
+            return page.Width;
         }
 
-        internal static object GetCenterLeftFormat()
+        internal static XStringFormat GetCenterLeftFormat()
         {
             return XStringFormats.CenterLeft;
         }
 
-        internal static void DrawString2(object o, object s, object t, object u, XRect v, object w)
+        internal static void DrawString(XGraphics gfx, String text, XFont font, XBrush brush, XRect rect, XStringFormat format)
         {
-            ((XGraphics)o).DrawString((String)s, (XFont)t, (XBrush)u, v, (XStringFormat)w);
+            gfx.DrawString(text, font, brush, rect, format);
         }
 
-        internal static object GetBlueBrush()
+        internal static XBrush GetBlueBrush()
         {
             return XBrushes.Blue;
         }
 
-        internal static object AddWebLink2(object o, object s, object t)
+        internal static PdfLinkAnnotation AddWebLink(PdfPage page, PdfRectangle rect, String url)
         {
-            return ((PdfPage)o).AddWebLink((PdfRectangle)s, (String)t);
+            return page.AddWebLink(rect, url);
         }
 
-        internal static object LoadLogo()
+        internal static Bitmap LoadLogo()
         {
             return PDF_Creator.Properties.Resources.GetLogoBitmap();
         }
 
-        internal static object GetJpegFormat()
+        internal static ImageFormat GetJpegFormat()
         {
             return ImageFormat.Jpeg;
         }
 
-        internal static void SaveImage(object o, object s, object t)
+        internal static void SaveImage(Image image, Stream stream, ImageFormat format)
         {
-            ((Image)o).Save((Stream)s, (ImageFormat)t);
+            image.Save(stream, format);
         }
 
-        internal static object ImageFromStream(object o)
+        internal static XImage ImageFromStream(Stream stream)
         {
-            return XImage.FromStream((Stream)o);
+            return XImage.FromStream(stream);
         }
 
-        internal static void DrawImage2(object o, object s, double t, double u, double v, double w)
+        internal static void DrawImage(XGraphics gfx, XImage image, double x, double y, double width, double height)
         {
-            ((XGraphics)o).DrawImage((XImage)s, t, u, v, w);
+            gfx.DrawImage(image, x, y, width, height);
         }
 
-        internal static void SavePdf(object o, object s)
+        internal static void SavePdf(PdfDocument document, String path)
         {
-            ((PdfDocument)o).Save((String)s);
+            document.Save(path);
         }
 	#endregion
 	}

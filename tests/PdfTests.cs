@@ -33,7 +33,7 @@ namespace Security.Tests
             Assert.Equal("/PRC", stream.Elements.GetName("/Subtype"));
             Assert.Equal(model, stream.Stream.UnfilteredValue);
             string[] links = annotations.Select(a => a.Elements.GetDictionary("/A")?.Elements.GetString("/URI")).Where(uri => uri != null).ToArray();
-            Assert.Equal(new[] { (string)Support.IntegerBoxer.GetString(258), (string)Support.IntegerBoxer.GetString(390) }, links);
+            Assert.Equal(new[] { Support.IntegerBoxer.GetString(258), Support.IntegerBoxer.GetString(390) }, links);
         }
     }
 }

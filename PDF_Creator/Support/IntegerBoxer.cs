@@ -18,7 +18,7 @@ namespace Support
             { 390, "http://localhost:5088/" },
         };
 
-        public static object GetString(int id)
+        public static string GetString(int id)
         {
             return strings[id];
         }
