@@ -41,8 +41,8 @@ namespace PDF_Creator.Properties {
             return resourceCulture;
         }
 
-        internal static void SetCulture(object value) {
-            resourceCulture = (global::System.Globalization.CultureInfo)value;
+        internal static void SetCulture(global::System.Globalization.CultureInfo value) {
+            resourceCulture = value;
         }
         
         /// <summary>
